@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CamScript : MonoBehaviour
+{
+    public static bool playdieSound;
+}

@@ -173,6 +173,10 @@ public class playerScript : MonoBehaviour
     }
     public void Die()
     {
+        if (isDead == true)
+        {
+            return;
+        }
         isDead = true;
         GameObject.FindGameObjectWithTag("Fade").GetComponent<AudioSource>().mute = true;
 

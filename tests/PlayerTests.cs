@@ -81,7 +81,10 @@ public class PlayerTests
         Assert.False(Program.prefab.deathMenu.activeSelf);
         Play("continue");
         Assert.False(music.mute);
-        Play("land", "fire");
+        Play("land");
+        var player = Player().GetComponent<playerScript>();
+        player.Die();
+        player.Die();
         Assert.False(Program.prefab.circleAds.activeSelf);
         Assert.True(Program.prefab.deathMenu.activeSelf);
         Assert.Equal("SCORE: 01.00", Program.prefab.lastScoreText.text);
